@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class OnCollideExplode : MonoBehaviour {
 
     public float explodeSecs;
+    public GameObject explosionPrefab;
 
     public OnCollideExplode()
     {

@@ -8,6 +8,7 @@ public partial class OnExplosionEffect : MonoBehaviour {
     public float power;
     public float radiusUsed;
     public float timeOut;
+    public float upwardForce;
 
     public OnExplosionEffect()
     {

@@ -1364,20 +1364,20 @@ void Update () {
 					}
 					
 					//Vertices cercanos
-					v1 = verticesPista[trianglesPista[(triangulo + visionDistancia)*3 + 0]];
+					v1 = VerticePista(triangulo + visionDistancia, 0);
 					
-					v2 = verticesPista[trianglesPista[(triangulo + visionDistancia)*3 + 1]];
-					v3 = verticesPista[trianglesPista[(triangulo + visionDistancia)*3 + 2]];
+					v2 = VerticePista(triangulo + visionDistancia, 1);
+					v3 = VerticePista(triangulo + visionDistancia, 2);
 					
 					//Vertices Lejanos
-					v4 = verticesPista[trianglesPista[(triangle + visionDistancia2)*3 + 0]];
-					v5 = verticesPista[trianglesPista[(triangle + visionDistancia2)*3 + 1]];
-					v6 = verticesPista[trianglesPista[(triangle + visionDistancia2)*3 + 2]];
+					v4 = VerticePista(triangle + visionDistancia2, 0);
+					v5 = VerticePista(triangle + visionDistancia2, 1);
+					v6 = VerticePista(triangle + visionDistancia2, 2);
 					
 					//Vertices Fin De poligono
-					vm = verticesPista[trianglesPista[(triangulo + 2)*3 + 0]];
-					vm2 = verticesPista[trianglesPista[(triangulo + 2)*3 + 1]];
-					vm3 = verticesPista[trianglesPista[(triangulo + 2)*3 + 2]];
+					vm = VerticePista(triangulo + 2, 0);
+					vm2 = VerticePista(triangulo + 2, 1);
+					vm3 = VerticePista(triangulo + 2, 2);
 					
 					hitTransform = hits[i].collider.transform;
 					
@@ -1581,6 +1581,12 @@ void Update () {
 				rc++;
 			}
 		}
+	}
+	
+	// Vertice de un triangulo de la pista; los indices fuera de rango dan la vuelta al circuito
+	Vector3 VerticePista(int triangle, int vertex) {
+		int count = trianglesPista.Length;
+		return verticesPista[trianglesPista[((triangle*3 + vertex) % count + count) % count]];
 	}
 	
 	void OnCollisionStay(Collision collision) {

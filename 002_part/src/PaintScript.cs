@@ -12,8 +12,8 @@ public class PaintScript : MonoBehaviour {
 	private float paintColorRed;
 	private float paintColorGreen;
 	private float paintColorBlue;
-	private Color bodyColor;
-	private Color centerlineColor;
+	public Color bodyColor;
+	public Color centerlineColor;
 	private Color bodyColor0;
 	private Color centerlineColor0;
 	

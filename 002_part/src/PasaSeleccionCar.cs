@@ -14,8 +14,8 @@ public class PasaSeleccionCar : MonoBehaviour {
 	private object GlobalPoints;
 	public int totalLaps;
 	public int performance;
-	private object bodyColor;
-	private object centerlineColor;
+	public Color bodyColor;
+	public Color centerlineColor;
 	private GameObject expoObject;
 	
 	public void SetSelectCar (object pasaSelectCar) {
