@@ -45,12 +45,12 @@ public abstract class GameTest : IDisposable
 		Frames();
 	}
 
-	/// <summary>The side buttons carry no text: the first, second or third one down.</summary>
+	/// <summary>The side buttons carry no text: the first, second or third one down. The screen shows the pick a frame later.</summary>
 	protected static void ClickSide(int index)
 	{
 		GUI.Drawn b = Engine.Gui.Where(d => d.kind == "button" && d.text == "").ElementAt(index);
 		Engine.Click(b.rect.x + 1, b.rect.y + 1);
-		Frames();
+		Frames(2);
 	}
 
 	protected static T Field<T>(object target, string name)

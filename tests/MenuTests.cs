@@ -22,3 +22,36 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Application.loadedLevel);
 	}
 }
+
+public class MenuStreamingTests : GameTest
+{
+	[Fact]
+	public void FullScreenGoesAfterItsFirstClickAndAStreamingLevelShowsItsPercentage()
+	{
+		Application.SetStreamProgress(1, 0.456f);
+		Play(0);
+		Assert.NotNull(Drawn("loading"));
+		Assert.NotNull(Drawn("46"));
+		Assert.Null(Drawn("start"));
+		Click("Full Screen");
+		Assert.True(Screen.fullScreen);
+		Frames();
+		Assert.Null(Drawn("Full Screen"));
+	}
+
+	[Theory]
+	[InlineData(0.02f, 1)]
+	[InlineData(0.05f, 0)]
+	public void PerformanceTestStoresWhetherTheFrameRateIsFastEnough(float deltaTime, int performance)
+	{
+		Time.deltaTime = deltaTime;
+		GraphicTest test = null;
+		Engine.Build(() => test = new GameObject("Test").AddComponent<GraphicTest>());
+		Frames(10);
+		Assert.False(test.passTest);
+		Assert.False(PlayerPrefs.HasKey("Performance"));
+		Frames(100);
+		Assert.True(test.passTest);
+		Assert.Equal(performance, PlayerPrefs.GetInt("Performance"));
+	}
+}

@@ -78,6 +78,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Makes an object and its children a prefab: an asset outside the scene, for Instantiate.</summary>
+		public static GameObject Prefab(GameObject go)
+		{
+			foreach (GameObject g in go.Tree()) objects.Remove(g);
+			return go;
+		}
+
 		/// <summary>Loads level n at once.</summary>
 		public static void Load(int level)
 		{
