@@ -36,6 +36,21 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find("PasaVariables").GetComponent<PasaSeleccionCar>();
 	}
 
+	/// <summary>The race of these choices, loaded from the menu; its first frame is the test's.</summary>
+	protected static PasaSeleccionCar Race(int car = 0, int track = 0, int direction = 0, int mode = 1, int performance = 1)
+	{
+		PlayerPrefs.SetInt("Performance", performance);
+		PasaSeleccionCar pasa = Play(0);
+		pasa.SetSelectCar(car);
+		pasa.SetSelectTrack(track);
+		pasa.SetSelectDirection(direction);
+		pasa.SetSelectMode(mode);
+		Engine.Load(4 + track);
+		return pasa;
+	}
+
+	protected static CarAI_V3 Car(string name) { return GameObject.Find(name).GetComponent<CarAI_V3>(); }
+
 	protected static GUI.Drawn Drawn(string text) { return Engine.Gui.FirstOrDefault(d => d.text == text); }
 
 	protected static void Click(string button)
@@ -56,5 +71,10 @@ public abstract class GameTest : IDisposable
 	protected static T Field<T>(object target, string name)
 	{
 		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	protected static void SetField(object target, string name, object value)
+	{
+		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 }
