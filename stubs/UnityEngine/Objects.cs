@@ -28,6 +28,7 @@ namespace UnityEngine
 		{
 			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			GameObject copy = source.CloneTree(null);
+			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.Awaken(copy);
