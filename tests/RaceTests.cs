@@ -66,6 +66,18 @@ public class AiDrivingTests : GameTest
 	}
 
 	[Fact]
+	public void TheAiReadsTheTrackOnAcrossTheEndOfTheStrip()
+	{
+		Race();
+		Frames();
+		CarAI_V3 rival = Car("buggyAI");
+		Face(rival, Levels.Quads - 0.5f, 0);
+		Frames(10);
+		Assert.InRange(rival.collFR.steerAngle, -1f, 1f);
+		Assert.Equal(500 * 4.5f, rival.collBL.motorTorque);
+	}
+
+	[Fact]
 	public void TheAiBrakesWhenTheTrackFarAheadTurnsAwayAtSpeed()
 	{
 		Race();
