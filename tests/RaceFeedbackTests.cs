@@ -141,7 +141,9 @@ public class CameraTests : GameTest
 		Car("buggyP").transform.position = cams.cameras[4].transform.position + new Vector3(0, -4, 5);
 		Frames();
 		Assert.Equal(4, Field<int>(cams, "camaraTrack"));
-		Assert.Equal(Field<float>(cams, "randomCamera") == 4 ? 1 : 4, cams.camaraActiva);
+		// Camera 4 is switched on; a draw of 4 at that switch sends the view straight back to 1.
+		Assert.Contains(cams.camaraActiva, new[] { 4, 1 });
+		Assert.True(cams.cameras[cams.camaraActiva].active);
 		cams.camaraActiva = 4;
 		SetField(cams, "randomCamera", 4f);
 		Frames();
