@@ -104,22 +104,6 @@ public class AiDrivingTests : GameTest
 		Frames(2);
 		Assert.True(rival.collFR.steerAngle > alone + 0.5f, alone + " then " + rival.collFR.steerAngle);
 	}
-
-	[Fact]
-	public void AStoppedAiIsPutBackAboveTheQuadAheadAfterOneSecond()
-	{
-		Race();
-		Frames();
-		CarAI_V3 rival = Car("buggyAI");
-		Vector3 before = rival.transform.position;
-		Frames(45);
-		Assert.Equal(before, rival.transform.position);
-		Frames(10);
-		Vector3 after = rival.transform.position;
-		Assert.Equal(2f, after.y, 3);
-		Assert.InRange(Vector3.Distance(before, after), 2f, 16f);
-		Assert.InRange(new Vector3(after.x, 0, after.z).magnitude, Levels.TrackRadius - 5, Levels.TrackRadius + 5);
-	}
 }
 
 public class PlayerDrivingTests : GameTest
@@ -166,21 +150,30 @@ public class PlayerDrivingTests : GameTest
 
 public class RecoveryTests : GameTest
 {
-	[Fact]
-	public void AStoppedPlayerIsPutBackAfterThreeSecondsOrAtOnceWithR()
+	[Theory]
+	[InlineData("buggyP", 140)]
+	[InlineData("buggyAI", 40)]
+	public void AStoppedCarIsPutBackAboveTheQuadAheadAfterThreeSecondsForThePlayerOrOneForTheAi(string name, int framesStill)
 	{
 		Race();
 		Frames();
-		CarAI_V3 player = Car("buggyP");
-		Vector3 start = player.transform.position;
-		Frames(140);
-		Assert.Equal(start, player.transform.position);
-		Frames(20);
-		Assert.Equal(2f, player.transform.position.y, 3);
+		CarAI_V3 car = Car(name);
+		Vector3 before = car.transform.position;
+		Frames(framesStill);
+		Assert.Equal(before, car.transform.position);
+		Frames(15);
+		Vector3 after = car.transform.position;
+		Assert.Equal(2f, after.y, 3);
+		Assert.InRange(Vector3.Distance(before, after), 2f, 16f);
+		Assert.InRange(new Vector3(after.x, 0, after.z).magnitude, Levels.TrackRadius - 5, Levels.TrackRadius + 5);
+	}
 
+	[Fact]
+	public void RPutsThePlayerBackAtOnce()
+	{
 		Race();
 		Frames(2);
-		player = Car("buggyP");
+		CarAI_V3 player = Car("buggyP");
 		Engine.Press("r");
 		Frames();
 		Assert.Equal(2f, player.transform.position.y, 3);
