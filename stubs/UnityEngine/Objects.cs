@@ -287,7 +287,5 @@ namespace UnityEngine
 				if (t == other) return true;
 			return false;
 		}
-
-		internal override Component CloneFor(GameObject owner) { throw new InvalidOperationException(); }
 	}
 }
