@@ -27,13 +27,17 @@ public class ExplosionTests : GameTest
 		GameObject block = Block(-1);
 		var body = new GameObject("Body", typeof(Rigidbody), typeof(Collider));
 		body.transform.position = new Vector3(0.3f, 2, 0);
+		var far = new GameObject("Far", typeof(Rigidbody), typeof(Collider));
+		far.transform.position = new Vector3(0, 2, 1);
 		block.SendMessage("OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint { point = new Vector3(0, 2, 0), normal = Vector3.right } } });
 		GameObject boom = GameObject.Find("Explosion(Clone)");
 		Assert.Equal(new Vector3(0, 2, 0), boom.transform.position);
 		Assert.Equal(Vector3.right, boom.transform.up);
 		Frames();
 		Assert.Equal(new Vector3(2, 0, 0), body.rigidbody.velocity);
+		Assert.Equal(Vector3.zero, far.rigidbody.velocity);
 		Frames(50);
+		Assert.True(far.rigidbody.velocity.z > 0);
 		Assert.Null(GameObject.Find("Explosion(Clone)"));
 	}
 

@@ -32,9 +32,9 @@ public partial class OnExplosionEffect : MonoBehaviour {
                 hit.rigidbody.AddExplosionForce(this.power, explosionPos, this.radiusUsed, this.upwardForce);
         }
 
-        // Recomputed every physics step, e.g. radius 5, radiusUsed 0.5, deltaTime 0.02 gives
+        // Grows every physics step toward radius, e.g. radius 5, radiusUsed 0.5, deltaTime 0.02 adds
         // (4.5/2)*0.02 = 0.045.
-        this.radiusUsed = ((this.radius - this.radiusUsed) / 2) * Time.deltaTime;
+        this.radiusUsed += ((this.radius - this.radiusUsed) / 2) * Time.deltaTime;
 
     }
 
