@@ -70,6 +70,11 @@ public class SelectTrackTests : GameTest
 		Click("continue");
 		Frames();
 		Assert.Equal(2, Application.loadedLevel);
+		Engine.Press("left");
+		Frames();
+		Click("continue");
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(0, pasa.pasaTrack);
 
 		PlayerPrefs.SetInt("PlayerTrack", 1);
 		Engine.Load(2);
@@ -93,6 +98,9 @@ public class SelectTrackTests : GameTest
 		Assert.NotNull(Drawn("Ana's Fastest Lap 1:23:4"));
 		Assert.True(GameObject.Find("Twister One").active);
 		Assert.Null(GameObject.Find("B Ring"));
+		Assert.NotNull(Drawn("Win on Ring to unlock"));
+		Click("continue");
+		Assert.Equal(2, Application.loadedLevel);
 		Click("back");
 		Assert.Equal(1, Application.loadedLevel);
 	}
@@ -111,12 +119,15 @@ public class SelectCarTests : GameTest
 	[Fact]
 	public void ContinueLoadsTheRaceOfTheChosenTrack()
 	{
+		PlayerPrefs.SetInt("PlayerCar", 1);
 		PasaSeleccionCar pasa = Play(0);
 		pasa.SetSelectTrack(2);
+		pasa.SetSelectCar(1);
 		Engine.Load(3);
 		Frames();
 		Click("continue");
 		Assert.Equal(6, Application.loadedLevel);
+		Assert.Equal(1, pasa.pasaCar);
 	}
 
 	[Fact]
@@ -154,6 +165,9 @@ public class SelectCarTests : GameTest
 		Frames();
 		Assert.Equal("BR 370 ST", GameObject.Find("CarText").GetComponent<GUIText>().text);
 		Assert.False(car.active);
+		Assert.NotNull(Drawn("Value 50.000 Points"));
+		Click("continue");
+		Assert.Equal(3, Application.loadedLevel);
 		Click("back");
 		Assert.Equal(2, Application.loadedLevel);
 	}

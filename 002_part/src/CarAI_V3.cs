@@ -739,7 +739,7 @@ public class CarAI_V3 : MonoBehaviour {
 		}
 		
 		//Turn Off/On Wav
-		for(int j = 0; j == audioFx.Length-1; j++){
+		for(int j = 0; j <= audioFx.Length-1; j++){
 			audioFx[j].audio.Stop();
 		}
 		
@@ -793,7 +793,7 @@ public class CarAI_V3 : MonoBehaviour {
 			if(steer < 0.6f){
 				wheels[0].graphic.localRotation = Quaternion.Euler(0, wheels[0].coll.steerAngle*2, 5*-1) * (Quaternion)wheels[0].originalRotation;
 				
-				wheels[1].graphic.localRotation = Quaternion.Euler(0, wheels[1].coll.steerAngle*2, 5) * (Quaternion)wheels[0].originalRotation;
+				wheels[1].graphic.localRotation = Quaternion.Euler(0, wheels[1].coll.steerAngle*2, 5) * (Quaternion)wheels[1].originalRotation;
 			}
 			
 			wheel.graphic.renderer.material.SetTextureOffset ("_MainTex", new Vector2(giroRueda,0));
@@ -1612,8 +1612,9 @@ void Update () {
 		GUI.skin = Skin;
 		
 		// Every 0.4 seconds flipFlop switches between 1 and -1. This makes the off-track label
-		// blink.
-		timeLeft -= Time.deltaTime;
+		// blink. OnGUI runs once per GUI event; only the repaint takes the frame's time off.
+		if(Event.current.type == EventType.Repaint)
+			timeLeft -= Time.deltaTime;
 		
 		if(timeLeft < 0f){
 			flipFlop = flipFlop* -1;

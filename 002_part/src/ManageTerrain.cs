@@ -7,8 +7,8 @@ public class ManageTerrain : MonoBehaviour {
 		RaycastHit[] hit;
 	int heightmapWidth = Terrain.activeTerrain.terrainData.heightmapWidth;
 	int heightmapHeight = Terrain.activeTerrain.terrainData.heightmapHeight;
-	float width = Terrain.activeTerrain.terrainData.size.x / heightmapWidth; 
-	float height = Terrain.activeTerrain.terrainData.size.z / heightmapHeight;
+	float width = Terrain.activeTerrain.terrainData.size.x / (heightmapWidth - 1); 
+	float height = Terrain.activeTerrain.terrainData.size.z / (heightmapHeight - 1);
 	float[,] heights = Terrain.activeTerrain.terrainData.GetHeights (0, 0, heightmapWidth, heightmapHeight);
 	int raycastLen = 5000; //The length of the rays
 	

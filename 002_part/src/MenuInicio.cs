@@ -32,8 +32,8 @@ public class MenuInicio : MonoBehaviour {
 if (Time.time > startTime) {
 
 
-if (logo.guiTexture.color.a > 0){
-	// OnGUI runs once per GUI event, so this subtraction can happen more than once per frame.
+if (logo.guiTexture.color.a > 0 && Event.current.type == EventType.Repaint){
+	// OnGUI runs once per GUI event; only the repaint takes the frame's time off.
 	float alpha = logo.guiTexture.color.a - Time.deltaTime;
 	Color color = logo.guiTexture.color;
 	color.a = alpha;

@@ -11,6 +11,7 @@ public class ReadText : MonoBehaviour {
 			while ( (line = reader.ReadLine()) != null) {
 				Debug.Log(line);
 			}
+			reader.Close();
 		} else {
 			Debug.Log("Could not Open the file: " + file + " for reading.");
 		}

@@ -48,7 +48,7 @@ public class SelectCar : MonoBehaviour {
 		carExpo = cars[activeCar];
 		actualRotation = cars[activeCar].transform.rotation;
 
-		availableCar2 = 0;
+		availableCar2 = activeCar;
 		mensaje = 3;
 
 		performance = tmpV.performance;
@@ -65,13 +65,16 @@ public class SelectCar : MonoBehaviour {
 	}
 
 	public void Update () {
-		// Arrow keys change only the displayed car and set its yaw to 160. The choice sent on
-		// continue changes only through the side buttons.
+		// Arrow keys change the displayed car and set its yaw to 160. Like the side buttons, they
+		// select it, or send -1 and show its value when it is locked.
 		if (Input.GetKeyDown("right") && activeCar < cars.Length - 1) {
 			cars[activeCar].SetActiveRecursively(false);
 			activeCar = activeCar + 1;
 			cars[activeCar].SetActiveRecursively(true);
 			carExpo = cars[activeCar];
+			availableCar2 = availableCar >= activeCar ? activeCar : -1;
+			pasarela.BroadcastMessage("SetSelectCar", availableCar2);
+			mensaje = availableCar2 > -1 ? 3 : (activeCar == 1 ? 4 : 7);
 			Vector3 rightAngles = cars[activeCar].transform.eulerAngles;
 			rightAngles.y = 160;
 			cars[activeCar].transform.eulerAngles = rightAngles;
@@ -81,6 +84,9 @@ public class SelectCar : MonoBehaviour {
 			activeCar = activeCar - 1;
 			cars[activeCar].SetActiveRecursively(true);
 			carExpo = cars[activeCar];
+			availableCar2 = availableCar >= activeCar ? activeCar : -1;
+			pasarela.BroadcastMessage("SetSelectCar", availableCar2);
+			mensaje = availableCar2 > -1 ? 3 : (activeCar == 1 ? 4 : 7);
 			Vector3 leftAngles = cars[activeCar].transform.eulerAngles;
 			leftAngles.y = 160;
 			cars[activeCar].transform.eulerAngles = leftAngles;

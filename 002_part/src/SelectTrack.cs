@@ -61,14 +61,16 @@ public class SelectTrack : MonoBehaviour
 
 	public void Update()
 	{
-		// The arrow keys stop at the ends of the tracks array. They change only the displayed
-		// model, not availableTrack2 or mensaje.
+		// The arrow keys stop at the ends of the tracks array. Like the side buttons, they select
+		// the displayed track, or clear the selection and show the unlock message of a locked one.
 		if (Input.GetKeyDown("right") && RuntimeServices.UnboxInt32(activeTrack) < tracks.Length - 1)
 		{
 			tracks[RuntimeServices.UnboxInt32(activeTrack)].SetActiveRecursively(false);
 			activeTrack = RuntimeServices.UnboxInt32(activeTrack) + 1;
 			tracks[RuntimeServices.UnboxInt32(activeTrack)].SetActiveRecursively(true);
 			trackExpo = tracks[RuntimeServices.UnboxInt32(activeTrack)];
+			availableTrack2 = RuntimeServices.UnboxInt32(availableTrack) >= RuntimeServices.UnboxInt32(activeTrack) ? activeTrack : -1;
+			mensaje = RuntimeServices.EqualityOperator(availableTrack2, -1) ? RuntimeServices.UnboxInt32(activeTrack) + 5 : 5;
 		}
 		if (Input.GetKeyDown("left") && RuntimeServices.UnboxInt32(activeTrack) > 0)
 		{
@@ -76,6 +78,8 @@ public class SelectTrack : MonoBehaviour
 			activeTrack = RuntimeServices.UnboxInt32(activeTrack) - 1;
 			tracks[RuntimeServices.UnboxInt32(activeTrack)].SetActiveRecursively(true);
 			trackExpo = tracks[RuntimeServices.UnboxInt32(activeTrack)];
+			availableTrack2 = RuntimeServices.UnboxInt32(availableTrack) >= RuntimeServices.UnboxInt32(activeTrack) ? activeTrack : -1;
+			mensaje = RuntimeServices.EqualityOperator(availableTrack2, -1) ? RuntimeServices.UnboxInt32(activeTrack) + 5 : 5;
 		}
 		((GameObject)trackExpo).transform.Rotate(Vector3.up * Time.deltaTime * 3);
 	}
@@ -235,10 +239,10 @@ public class SelectTrack : MonoBehaviour
 	/// </summary>
 	public string FormatTime(object time)
 	{
-		int intTime = RuntimeServices.UnboxInt32(time);
+		int intTime = (int)RuntimeServices.UnboxSingle(time);
 		int minutes = intTime / 60;
 		int seconds = intTime % 60;
-		int fraction = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Multiply", time, 10));
+		int fraction = (int)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", time, 10));
 		fraction %= 10;
 		string timeText = minutes.ToString() + ":";
 		timeText += seconds.ToString();

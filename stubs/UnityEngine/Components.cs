@@ -50,6 +50,15 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Repaint }
+
+	// OnGUI runs once a frame here, as the frame's repaint.
+	public class Event
+	{
+		public EventType type;
+		public static readonly Event current = new Event { type = EventType.Repaint };
+	}
+
 	public class GUISkin : Object { }
 	public class Texture : Object { }
 	public class AudioClip : Object { }
