@@ -325,7 +325,4 @@ public class PaintScript : MonoBehaviour {
 			PlayerPrefs.SetFloat("centerColorB2", centerlineColor0.b);
 		}
 	}
-	
-	public void Main () {
-	}
 }

@@ -1,5 +1,3 @@
-using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 using System;
 using Boo.Lang.Runtime;
 using UnityEngine;
