@@ -1,5 +1,5 @@
-// Stand-in for Boo.Lang.Runtime.RuntimeServices, the late-bound helpers that the decompiled
-// scripts call (the package is not served). Written from its callers; see README.md.
+// Stand-in for Boo.Lang.Runtime.RuntimeServices, the late-bound helpers that the scripts
+// call (the package is not served). Written from its callers; see README.md.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -68,15 +68,6 @@ namespace Boo.Lang.Runtime
 			throw new MissingMethodException("RuntimeServices", operatorName);
 		}
 
-		public static object InvokeUnaryOperator(string operatorName, object operand)
-		{
-			if (operatorName == "op_UnaryNegation") return Result(-Convert.ToDouble(operand), operand, operand);
-			throw new MissingMethodException("RuntimeServices", operatorName);
-		}
-
-		/// <summary>A negative index counts from the end.</summary>
-		public static int NormalizeArrayIndex(Array array, int index) { return index < 0 ? index + array.Length : index; }
-
 		static bool IsNumber(object o) { return o is IConvertible && !(o is string) && !(o is bool) && !(o is char); }
 		static bool IsWhole(object o) { return o is int || o is long || o is short || o is byte; }
 
@@ -89,10 +80,4 @@ namespace Boo.Lang.Runtime
 			return (int)value;
 		}
 	}
-}
-
-namespace Boo.Lang.Builtins
-{
-	// The scripts name this namespace; nothing of it is called.
-	internal static class Namespace { }
 }
