@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 
@@ -295,7 +294,7 @@ public class CarAI_V3 : MonoBehaviour {
 		// by name.
 		while(carsAi < racersTimes.racers.Length){
 			if(racersTimes.racers[carsAi].name != this.transform.name){
-				opRacers[cont] = (GameObject)racersTimes.racers[carsAi];
+				opRacers[cont] = racersTimes.racers[carsAi];
 				cont++;
 			}
 			carsAi++;
@@ -304,7 +303,7 @@ public class CarAI_V3 : MonoBehaviour {
 		// Switches
 		gearRatios = new float[] {4f, 4.5f, 3.7f, 3.2f, 3f};
 		
-		alturaPista = new Vector3(0, 0, 0);
+		alturaPista = Vector3.zero;
 		
 		// Configurar
 		timeLeft = changeInterval;
@@ -351,17 +350,17 @@ public class CarAI_V3 : MonoBehaviour {
 		if(pasarela != null) {
 			//Resetear Lap
 			//ControlTiempo-Active
-			PasaSeleccionCar controlTiempo = (PasaSeleccionCar)pasarela.GetComponent("PasaSeleccionCar");
+			PasaSeleccionCar pasaSeleccion = (PasaSeleccionCar)pasarela.GetComponent("PasaSeleccionCar");
 			
 			
 			// These values come from the selection object. modeloFisico indexes modelos and picks
 			// the physics preset below (0 to 2).
-			modeloFisico = Convert.ToInt32(controlTiempo.pasaCar);
-			pistaSeleccionada = Convert.ToInt32(controlTiempo.pasaTrack);
-			activeDirection = Convert.ToInt32(controlTiempo.pasaDirection);
-			performance = Convert.ToInt32(controlTiempo.performance);
+			modeloFisico = pasaSeleccion.pasaCar;
+			pistaSeleccionada = pasaSeleccion.pasaTrack;
+			activeDirection = pasaSeleccion.pasaDirection;
+			performance = pasaSeleccion.performance;
 			
-			gameMode = Convert.ToInt32(controlTiempo.pasaMode);
+			gameMode = pasaSeleccion.pasaMode;
 			
 			modelos[modeloFisico].SetActiveRecursively(true);
 			
@@ -372,8 +371,8 @@ public class CarAI_V3 : MonoBehaviour {
 			//Demo
 			if(gameMode == 1){
 				//Deben entrar desde Pasarelas
-				bodyColor = controlTiempo.bodyColor;
-				centerlineColor = controlTiempo.centerlineColor;
+				bodyColor = pasaSeleccion.bodyColor;
+				centerlineColor = pasaSeleccion.centerlineColor;
 				
 				Parts[0].renderer.material.color = new Color(bodyColor.r,bodyColor.g,bodyColor.b);
 				Parts[1].renderer.material.color = new Color(centerlineColor.r,centerlineColor.g,centerlineColor.b);
@@ -478,7 +477,7 @@ public class CarAI_V3 : MonoBehaviour {
 		
 		//Asset A - Estable - Paradoja
 		if(modeloFisico == 0) {
-			cogY = 0.9f*-1;
+			cogY = -0.9f;
 			mass = 1400;
 			drag = 0.1f;
 			minRPM = 1700;
@@ -505,7 +504,7 @@ public class CarAI_V3 : MonoBehaviour {
 		
 		//Asset B - Fuerte - Violencia
 		if(modeloFisico == 1) {
-			cogY = 0.9f*-1;
+			cogY = -0.9f;
 			mass = 1400;
 			drag = 0.1f;
 			minRPM = 1700;
@@ -532,7 +531,7 @@ public class CarAI_V3 : MonoBehaviour {
 		
 		//Asset C - Basico
 		if(modeloFisico == 2) {
-			cogY = 1.1f*-1;
+			cogY = -1.1f;
 			mass = 1400;
 			drag = 0.1f;
 			minRPM = 1700;
@@ -585,7 +584,7 @@ public class CarAI_V3 : MonoBehaviour {
 		
 		//Wheels
 		//Configuración del tipo de rueda
-		for(var w = 0;w<4;w++){
+		for(var w = 0;w<wheels.Length;w++){
 			   wheels[w] =  new WheelData();
 		}
 		
@@ -788,12 +787,12 @@ public class CarAI_V3 : MonoBehaviour {
 		 	//modificar texturizado de acuerdeo a la velocidad del motor
 			wheel.rotation = Mathf.Repeat(wheel.rotation, 360);
 			
-			giroRueda = giroRueda+(wheel.coll.rpm*-1/8000);
+			giroRueda = giroRueda-(wheel.coll.rpm/8000);
 			
 			if(steer < 0.6f){
-				wheels[0].graphic.localRotation = Quaternion.Euler(0, wheels[0].coll.steerAngle*2, 5*-1) * (Quaternion)wheels[0].originalRotation;
+				wheels[0].graphic.localRotation = Quaternion.Euler(0, wheels[0].coll.steerAngle*2, -5) * wheels[0].originalRotation;
 				
-				wheels[1].graphic.localRotation = Quaternion.Euler(0, wheels[1].coll.steerAngle*2, 5) * (Quaternion)wheels[1].originalRotation;
+				wheels[1].graphic.localRotation = Quaternion.Euler(0, wheels[1].coll.steerAngle*2, 5) * wheels[1].originalRotation;
 			}
 			
 			wheel.graphic.renderer.material.SetTextureOffset ("_MainTex", new Vector2(giroRueda,0));
@@ -801,23 +800,17 @@ public class CarAI_V3 : MonoBehaviour {
 			
 			WheelHit hit = new WheelHit(); 
 			//Sonido de derrape, provocados por falta de velocidad
-			var WCRef = null as WheelCollider;
-			
-			//Reoport Rueda - WheelColliderRef(WCRef)
-			WCRef = wheel.coll;
 			
 			//Valores Hit|Rigid Body|Transform o Collider
-			if(WCRef.GetGroundHit(out hit)){
+			if(wheel.coll.GetGroundHit(out hit)){
 				
 				//Report estado de la rueda respecto al suelo, asfalto, grass o tierra
 				if(hit.collider.tag == "Asfalt")
 					onGround = true;
 				
 				//WaterSpace
-				RaycastHit[] ReportSalud = null as RaycastHit[];
-				
 				//Transform Collider
-				ReportSalud = Physics.RaycastAll(wheel.graphic.position, new Vector3(0,-1,0), 50);
+				RaycastHit[] ReportSalud = Physics.RaycastAll(wheel.graphic.position, new Vector3(0,-1,0), 50);
 				
 				//Control de la repeticion del eje de desplazamiento de las ruedas
 				var wheelPos = wheel.graphic.localPosition.y - (Vector3.Dot(wheel.graphic.position - hit.point, transform.up) - wheel.coll.radius - 0.03f);
@@ -1275,7 +1268,7 @@ void Update () {
 					collider.isTrigger = true;
 						
 					//Restaurar Angulo y Rotarlo
-					rigidbody.velocity = new Vector3(0,0,0);
+					rigidbody.velocity = Vector3.zero;
 					transform.position  = restPos;
 					// The car is turned so that its back faces the stored track direction. This
 					// matches the 180-minus-angle convention used in AutoDrive.
@@ -1283,7 +1276,7 @@ void Update () {
 						
 					//Resetear el model de las palancas
 					for(var e = 0;e<wheels.Length;e++){
-						wheels[e].lever.localRotation = (Quaternion)wheels[e].LeverInitRot; //Cero (Se resetea)
+						wheels[e].lever.localRotation = wheels[e].LeverInitRot; //Cero (Se resetea)
 					}
 						
 					// Resetting the trigger lets the timer start again if the car is still stuck.
@@ -1295,13 +1288,13 @@ void Update () {
 					collider.isTrigger = true;
 					
 					//Restaurar Angulo y Rotarlo
-					rigidbody.velocity = new Vector3(0,0,0);
+					rigidbody.velocity = Vector3.zero;
 					transform.position  = restPos;
 					transform.rotation = Quaternion.FromToRotation((-Vector3.forward),lastRot);
 						
 					//Resetear el model de las palancas
 					for(var e = 0;e<wheels.Length;e++){
-						wheels[e].lever.localRotation = (Quaternion)wheels[e].LeverInitRot; //Cero (Se resetea)
+						wheels[e].lever.localRotation = wheels[e].LeverInitRot; //Cero (Se resetea)
 					}
 						
 					outOftrackTrigger = 0;
@@ -1494,7 +1487,7 @@ void Update () {
 					// 1.0, so steer jumps straight to the target; when the car is stopped it moves
 					// only 10 percent per step.
 					steer = Mathf.Lerp(steer,steerTarget, velocidad/20+0.1f);
-					steer = Mathf.Clamp(steer,-1*1,1);
+					steer = Mathf.Clamp(steer,-1,1);
 				}
 			}
 			

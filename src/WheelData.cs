@@ -8,7 +8,7 @@ public class WheelData
 	public WheelCollider coll;
 	public Transform graphic;
 	public Transform lever;
-	public object LeverInitRot;
+	public Quaternion LeverInitRot;
 	public Transform leverRef;
 	public Transform DampInf;
 	public Transform RefSup;
@@ -25,7 +25,7 @@ public class WheelData
 	public int lastSkidMark;
 	public bool powered;
 	public bool handbrake;
-	public object originalRotation;
+	public Quaternion originalRotation;
 	
 	public WheelData()
 	{
