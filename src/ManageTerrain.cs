@@ -17,7 +17,7 @@ public class ManageTerrain : MonoBehaviour {
 	for(int h =0; h < heightmapHeight; h++){
 	// Rays start at height raycastLen and point straight down; positions are measured from the
 	// world origin, so samples line up only when the terrain sits at x=0, z=0.
-	hit = Physics.RaycastAll(new Vector3(h*width, raycastLen, w*height), new Vector3(0,1f*-1,0), raycastLen);
+	hit = Physics.RaycastAll(new Vector3(h*width, raycastLen, w*height), new Vector3(0,-1f,0), raycastLen);
 	for(int i =0; i < hit.Length; i++){
 		RaycastHit hitInfo = hit[i];
 		Object c = hitInfo.collider;

@@ -39,8 +39,8 @@ public class PasaSeleccionCar : MonoBehaviour {
 	}
 	public void Start () {
 		tempPoints = 0;
-		InitPrefs getGameObject = gameObject.GetComponent<InitPrefs>();
-		GlobalPoints = getGameObject.Points;
+		InitPrefs initPrefs = gameObject.GetComponent<InitPrefs>();
+		GlobalPoints = initPrefs.Points;
 		pasaTrack = 0; // Pasa Track
 		pasaCar = 0; // Pasa Car
 	}
